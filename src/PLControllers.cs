@@ -1,6 +1,6 @@
-using AspenTech.AspenPlus.Happ;
-using AspenTech.AspenPlus.Infrastructure;
-using AspenTech.AspenPlus.Localization;
+using BelneLia.LanroVex.Happ;
+using BelneLia.LanroVex.Infrastructure;
+using BelneLia.LanroVex.Localization;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,6 +27,7 @@ namespace WpfPLControllers
         private static List<PWRPlotType> _lspwrTypes = new List<PWRPlotType>();
         private Dictionary<string, IRibbonPlotWizardType> _dicTagIdToPlotType;
         private IHWizardPlot _tempWizard;
+        private PWRParser _pwrParser;
 
         #endregion Members
 

@@ -118,12 +118,12 @@ namespace WpfPLControllers
         private void Initialize()
         {
             _asm = Assembly.GetExecutingAssembly();
-            var stream = new StreamReader(Assembly.GetExecutingAssembly().
-                GetManifestResourceStream("WpfPLControllers.Text.Controlerspwr.txt"));
-
-
-            _lspwrTypes.Clear();
-            _pwrParser.ParsePwrFile(stream, ref _lspwrTypes);
+            using (var stream = new StreamReader(Assembly.GetExecutingAssembly().
+                GetManifestResourceStream("WpfPLControllers.Text.Controlerspwr.txt")))
+            {
+                _lspwrTypes.Clear();
+                _pwrParser.ParsePwrFile(stream, ref _lspwrTypes);
+            }
 
 
             _dicTagIdToPlotType = new Dictionary<string, IRibbonPlotWizardType>();

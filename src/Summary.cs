@@ -306,7 +306,8 @@ namespace WpfPLControllers
     void IRibbonPlotWizardType.Context(object HNode, ref object HWizardPlot, ref int ierror)
     {
       // ierror records how far setup got: 1 means a null argument, 2 means HNode is not an IHNode,
-      // 3 or 4 means a node read or the title step threw, and 0 means success.
+      // 3 means a node read threw or the node is not one of the seven controller types, 4 means the
+      // title step threw, and 0 means success.
       ierror = 1;
       if (HWizardPlot == null || HNode == null)
         return;
@@ -322,11 +323,14 @@ namespace WpfPLControllers
       _wizardPlot = HWizardPlot as IHWizardPlot;
       _bHasInputDialog = false;
 
-      // Node indexes 6 and 65 are read as the controller type and the block path; the type must be
-      // a key of the three dictionaries built in SetVariables, or the lookups below throw
-      // KeyNotFoundException.
+      // Node indexes 6 and 65 are read as the controller type and the block path; a type that is
+      // not a key of the three dictionaries built in SetVariables has no summary plot.
       string controllerType = _context[6, System.Type.Missing];
       string blockPath = _context[65, System.Type.Missing];
+      if (controllerType == null || !_VarNamesDic.ContainsKey(controllerType))
+      {
+        return;
+      }
 
       ierror = 4;
 

@@ -38,13 +38,16 @@ namespace WpfPLControllers.Tests
         }
 
         [Fact]
-        public void ListsSummaryForAControllerNodeAndNothingWithoutANode()
+        public void ListsSummaryForAControllerNodeAndNothingForAnyOtherNode()
         {
             var tagIds = new List<string>();
             Assert.Equal(1, Manager(Node("PID", "B1"), new HWizardPlot()).SupportedPlotTypes(ref tagIds));
             Assert.Equal(new[] { "Summary" }, tagIds);
 
             Manager(null, new HWizardPlot()).SupportedPlotTypes(ref tagIds);
+            Assert.Empty(tagIds);
+
+            Manager(Node("PUMP", "B3"), new HWizardPlot()).SupportedPlotTypes(ref tagIds);
             Assert.Empty(tagIds);
         }
 

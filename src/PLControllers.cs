@@ -74,7 +74,7 @@ namespace WpfPLControllers
         /// Always returns 0, whether or not the tag is known; an unknown tag leaves plwType
         /// unchanged.
         /// </summary>
-        long IRibbonPlotWizardMgr.GetPlotType(System.String sTagId, ref IRibbonPlotWizardType plwType)
+        long IRibbonPlotWizardMgr.GetPlotType(string sTagId, ref IRibbonPlotWizardType plwType)
         {
             if (_dicTagIdToPlotType.ContainsKey(sTagId))
             {
@@ -118,11 +118,11 @@ namespace WpfPLControllers
         private void Initialize()
         {
             _asm = Assembly.GetExecutingAssembly();
-            using (var stream = new StreamReader(Assembly.GetExecutingAssembly().
+            using (var reader = new StreamReader(_asm.
                 GetManifestResourceStream("WpfPLControllers.Text.Controlerspwr.txt")))
             {
                 _lspwrTypes.Clear();
-                _pwrParser.ParsePwrFile(stream, ref _lspwrTypes);
+                _pwrParser.ParsePwrFile(reader, ref _lspwrTypes);
             }
 
 
@@ -133,8 +133,7 @@ namespace WpfPLControllers
                 // entry and is never listed.
                 if (aType == "Summary")
                 {
-                    IRibbonPlotWizardType sumPlotMgr = new Summary();
-                    _dicTagIdToPlotType.Add(aType, sumPlotMgr);
+                    _dicTagIdToPlotType.Add(aType, new Summary());
                 }
             }
         }
@@ -153,7 +152,7 @@ namespace WpfPLControllers
 
                 object oWizardPlot = iWizardPlot;
                 // A zero nRet from Context means the plot type has data for the current node.
-                iplotType.Context((System.Object)_hnode, ref oWizardPlot, ref nRet);
+                iplotType.Context(_hnode, ref oWizardPlot, ref nRet);
                 if (nRet == 0)
                 {
                     return true;
